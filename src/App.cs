@@ -66,17 +66,11 @@ namespace GarvaLia
         private void Loadassembly(UIControlledApplication a, string method)
         {
             Type classType = Assembly.LoadFrom(_fullPath).GetType("NorreviaFamilyCreatorMain.App");
-
-
             MethodInfo MI = classType.GetMethod(method);
-
-
-            ParameterInfo[] parameters = MI.GetParameters();
             // Each call creates a new instance, so OnShutdown runs on a different object than
             // OnStartup.
             object classInstance = Activator.CreateInstance(classType, null);
-            object[] parametersArray = new object[] { a };
-            MI.Invoke(classInstance, parametersArray);
+            MI.Invoke(classInstance, new object[] { a });
         }
     }
 }
