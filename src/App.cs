@@ -30,15 +30,15 @@ namespace GarvaLia
             _fullPath = Path.GetTempPath() + @"NorreviaFamilyCreator\" + newName;
 
             // delete old files
-            string[] dirs = Directory.GetFiles(Path.GetTempPath() + @"NorreviaFamilyCreator", "NorreviaFamilyCreator*", SearchOption.TopDirectoryOnly);
+            string[] files = Directory.GetFiles(Path.GetTempPath() + @"NorreviaFamilyCreator", "NorreviaFamilyCreator*", SearchOption.TopDirectoryOnly);
 
-            foreach (string d in dirs)
+            foreach (string file in files)
             {
                 // A copy locked by a running session fails to delete and is skipped, so cleanup
                 // never stops startup.
                 try
                 {
-                    File.Delete(d);
+                    File.Delete(file);
                 }
                 catch { }
             }
